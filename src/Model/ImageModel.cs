@@ -251,5 +251,68 @@ namespace ImageToPDFLib.Model
     /// </summary>
     public bool IsSpecialFile { get; set; }
 
+    public DateTime ChangedDate { get { return File.GetLastWriteTime(ImageFileFullPath); } }
+
+    public long FileLength { get { return Size; } }
+
+    public string Filename { get { return Path.GetFileName(ImageFileFullPath); } }
+
+    public string FileSize { get { return Size.ToString(); } }
+
+    public string FormattedFileSize { get { return string.Format(new FileSizeFormatProvider(), "{0:fs}", Size); } }
+
+    public System.Drawing.Size ImageSize { get { return Image.Size; } }
+
+    public long PixelCount
+    {
+      get
+      {
+        var size = ImageSize;
+        return (long)size.Width * size.Height;
+      }
+    }
+
+    public string ResolutionString
+    {
+      get
+      {
+        var size = ImageSize;
+        return size.Width + " x " + size.Height;
+      }
+    }
+
+    public bool IsSelected { get; set; }
+
+    /// <summary>
+    /// Follows ImageRotation, whose quarter turns go clockwise.
+    /// </summary>
+    public RotateFlipType ImageRotateFlipType
+    {
+      get
+      {
+        switch (ImageRotation)
+        {
+          case Rotation.Rotate90:
+            return RotateFlipType.Rotate90FlipNone;
+          case Rotation.Rotate180:
+            return RotateFlipType.Rotate180FlipNone;
+          case Rotation.Rotate270:
+            return RotateFlipType.Rotate270FlipNone;
+          default:
+            return RotateFlipType.RotateNoneFlipNone;
+        }
+      }
+    }
+
+    public void RotateLeft()
+    {
+      ImageRotation = (Rotation)(((int)ImageRotation + 3) % 4);
+    }
+
+    public void RotateRight()
+    {
+      ImageRotation = (Rotation)(((int)ImageRotation + 1) % 4);
+    }
+
   }
 }
