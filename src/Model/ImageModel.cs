@@ -136,17 +136,17 @@ namespace ImageToPDFLib.Model
             {
               // Image DPI is lower than 300 DPI but is smaller than 3508x2480 pixel
               changed = true;
-              dim.Width = image.Width * 300 / (int)image.VerticalResolution;
-              dim.Height = image.Height * 300 / (int)image.HorizontalResolution;
+              dim.Width = image.Width * 300 / (int)image.HorizontalResolution;
+              dim.Height = image.Height * 300 / (int)image.VerticalResolution;
             }
             else if ((image.VerticalResolution == 1) || (image.HorizontalResolution == 1))
             {
               changed = true;
             }
           }
-          // The rotation is applied first, then the resize to dim.
+          // dim is the size of the unturned picture, so the resize to dim comes before the rotation.
           if (changed)
-            ImageSourceFullSize = GraphicsHelper.ResizeGraphic(GraphicsHelper.RotateImageByDegrees(image, Rotation), dim);
+            ImageSourceFullSize = GraphicsHelper.RotateImageByDegrees(GraphicsHelper.ResizeGraphic(image, dim), Rotation);
           else
             ImageSourceFullSize = GraphicsHelper.RotateImageByDegrees(image, Rotation);
         }
@@ -165,7 +165,7 @@ namespace ImageToPDFLib.Model
               using (System.Drawing.Image image = ImageLoader.LoadImageWithWic(filename))
               {
                 DPI = 96;
-                ImageSourceFullSize = image;
+                ImageSourceFullSize = new Bitmap(image);
               }
             }
             catch (Exception ex2)

@@ -22,7 +22,8 @@ namespace ImageToPDFLib.Model
         Bitmap TiffImage = new Bitmap(ImageFileFullPath);
         int c = TiffImage.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page);
         TiffImage.SelectActiveFrame(System.Drawing.Imaging.FrameDimension.Page, Frame);
-        // Frames that are not 1 bpp are copied into a new bitmap; 1 bpp frames return null.
+        // Frames that are not 1 bpp are drawn into a new bitmap; 1 bpp frames are copied by the
+        // Bitmap constructor.
         if (TiffImage.PixelFormat != System.Drawing.Imaging.PixelFormat.Format1bppIndexed)
         {
           Bitmap bmp = new Bitmap(TiffImage.Width, TiffImage.Height);
@@ -30,7 +31,7 @@ namespace ImageToPDFLib.Model
           g.DrawImageUnscaled(TiffImage, 0, 0);
           return bmp;
         }
-        return null;
+        return new Bitmap(TiffImage);
       }
     }
 

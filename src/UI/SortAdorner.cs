@@ -42,8 +42,12 @@ namespace ImageToPDFLib.UI
     /// This context is provided to the layout system.</param>
     protected override void OnRender(DrawingContext drawingContext)
     {
-      // Draws only what the base Adorner draws.
       base.OnRender(drawingContext);
+      // The arrow stands 15 from the header's right edge, centred in its height.
+      var size = AdornedElement.RenderSize;
+      drawingContext.PushTransform(new TranslateTransform(size.Width - 15, (size.Height - 5) / 2));
+      drawingContext.DrawGeometry(Brushes.Black, null, Direction == ListSortDirection.Ascending ? _AscGeometry : _DescGeometry);
+      drawingContext.Pop();
     }
 
     /// <summary>

@@ -10,7 +10,7 @@ namespace ImageToPDFLib.Util
     public static string GetTempFileNameWithExtension(string extension)
     {
       // Get TempFile, but without ending .tmp
-      string path = Path.Combine(Path.GetTempPath(), "Image" + Path.GetFileNameWithoutExtension(Path.GetTempFileName()) + ".hex");
+      string path = Path.ChangeExtension(Path.Combine(Path.GetTempPath(), "Image" + Path.GetFileNameWithoutExtension(Path.GetTempFileName())), extension);
       return path;
     }
   }
