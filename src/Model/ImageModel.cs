@@ -121,18 +121,27 @@ namespace ImageToPDFLib.Model
             }
           }
 
-          // When the target area is larger than the image, the image's own size is used instead.
+          // When the target area is larger than the image, the image's own size is used instead;
+          // else the image is scaled to fit the target, turned for a landscape image, and keeps
+          // its proportions.
           if (dim.Width*dim.Height > image.Width*image.Height)
           {
             changed = true;
             dim.Width = image.Width;
             dim.Height = image.Height;
           }
+          else
+          {
+            if (image.Width > image.Height)
+              dim = new System.Drawing.Size(dim.Height, dim.Width);
+            var scale = Math.Min((double)dim.Width / image.Width, (double)dim.Height / image.Height);
+            dim = new System.Drawing.Size((int)(image.Width * scale), (int)(image.Height * scale));
+          }
           // Low-resolution images are rescaled to 300 dpi, for example 1000x1500 at 150 dpi
           // becomes 2000x3000.
           if ((image.Width < 3508) || (image.Height < 3508))
           {
-            if (((image.VerticalResolution < 300) || (image.HorizontalResolution < 300)) && ((image.VerticalResolution != 0) || (image.HorizontalResolution != 0)) && (image.VerticalResolution != 1))
+            if (((image.VerticalResolution < 300) || (image.HorizontalResolution < 300)) && (image.VerticalResolution >= 1) && (image.HorizontalResolution >= 1) && (image.VerticalResolution != 1))
             {
               // Image DPI is lower than 300 DPI but is smaller than 3508x2480 pixel
               changed = true;

@@ -18,20 +18,23 @@ namespace ImageToPDFLib.Model
     {
       get
       {
-        // The file is reopened and the frame decoded again on every read of this property.
-        Bitmap TiffImage = new Bitmap(ImageFileFullPath);
-        int c = TiffImage.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page);
-        TiffImage.SelectActiveFrame(System.Drawing.Imaging.FrameDimension.Page, Frame);
-        // Frames that are not 1 bpp are drawn into a new bitmap; 1 bpp frames are copied by the
-        // Bitmap constructor.
-        if (TiffImage.PixelFormat != System.Drawing.Imaging.PixelFormat.Format1bppIndexed)
+        // The file is reopened and the frame decoded again on every read of this property; the
+        // page is copied, so the file is released before the copy is returned.
+        using (Bitmap TiffImage = new Bitmap(ImageFileFullPath))
         {
-          Bitmap bmp = new Bitmap(TiffImage.Width, TiffImage.Height);
-          Graphics g = Graphics.FromImage(bmp);
-          g.DrawImageUnscaled(TiffImage, 0, 0);
-          return bmp;
+          int c = TiffImage.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page);
+          TiffImage.SelectActiveFrame(System.Drawing.Imaging.FrameDimension.Page, Frame);
+          // Frames that are not 1 bpp are drawn into a new bitmap; 1 bpp frames are copied by the
+          // Bitmap constructor.
+          if (TiffImage.PixelFormat != System.Drawing.Imaging.PixelFormat.Format1bppIndexed)
+          {
+            Bitmap bmp = new Bitmap(TiffImage.Width, TiffImage.Height);
+            using (Graphics g = Graphics.FromImage(bmp))
+              g.DrawImageUnscaled(TiffImage, 0, 0);
+            return bmp;
+          }
+          return new Bitmap(TiffImage);
         }
-        return new Bitmap(TiffImage);
       }
     }
 

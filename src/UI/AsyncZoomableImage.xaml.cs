@@ -111,11 +111,18 @@ namespace ImageToPDFLib.UI
     }
 
     /// <summary>
+    /// Counts the loads and clears asked for, so that a background load that ends after a later
+    /// one was asked for shows nothing.
+    /// </summary>
+    private int loadCount;
+
+    /// <summary>
     /// Decodes on a background thread and hands the frozen bitmap to the UI thread; when the
     /// control is collapsed or has no path, it clears the content instead.
     /// </summary>
     private void LoadImage(ImageModel image, double angle)
     {
+      var load = ++loadCount;
       var filename = image.ImageFileFullPath ?? "<NULL>";
       System.Console.WriteLine("AsyncZoomableImage.LoadImage2() (Jpeg) called. Filename = " + filename);
       if (!(Visibility == Visibility.Collapsed) && (image != null) && (image.ImageFileFullPath != null))
@@ -144,7 +151,9 @@ namespace ImageToPDFLib.UI
               // The image is converted to 24 bits before it is saved as JPEG.
               if (FreeImage.GetBPP(fiImage) != 24)
               {
-                fiImage = FreeImage.ConvertTo24Bits(fiImage);
+                var converted = FreeImage.ConvertTo24Bits(fiImage);
+                FreeImage.UnloadEx(ref fiImage);
+                fiImage = converted;
               }
               FreeImage.SaveEx(fiImage, tmpFile, FREE_IMAGE_FORMAT.FIF_JPEG, FREE_IMAGE_SAVE_FLAGS.DEFAULT);
               if (!fiImage.IsNull)
@@ -171,8 +180,9 @@ namespace ImageToPDFLib.UI
           if (File.Exists(tmpFile))
           {
             // The stream stays open for as long as the Image element lives and is closed in its
-            // Unloaded handler.
-            var fs = File.Open(tmpFile, FileMode.Open);
+            // Unloaded handler; a special file's JPEG is shared by every preview of it, so each
+            // opens it to read and lets others read it too.
+            var fs = File.Open(tmpFile, FileMode.Open, FileAccess.Read, FileShare.Read);
 
             bmpImage.BeginInit();
             bmpImage.StreamSource = fs;
@@ -182,6 +192,14 @@ namespace ImageToPDFLib.UI
             // Notify the UI thread so it can access the BitmapImage.
             this.Dispatcher.BeginInvoke(new ThreadStart(delegate
             {
+              // A later load or clear was asked for meanwhile: this picture is dropped, not shown.
+              if (load != loadCount)
+              {
+                fs.Close();
+                if (!image.IsSpecialFile)
+                  File.Delete(tmpFile);
+                return;
+              }
               img.Source = bmpImage;
               img.LayoutTransform = new RotateTransform
               {
@@ -217,6 +235,7 @@ namespace ImageToPDFLib.UI
     {
       var filename = image.ImageFileFullPath ?? "<NULL>";
       System.Console.WriteLine("AsyncZoomableImage.LoadImage2() (TIFF) called. Filename = " + filename);
+      loadCount++;
       if (!(Visibility == Visibility.Collapsed) && (image != null) && (image.ImageFileFullPath != null)) {
 
         var img = new System.Windows.Controls.Image { HorizontalAlignment = HorizontalAlignment.Stretch, VerticalAlignment = VerticalAlignment.Stretch };
@@ -248,6 +267,7 @@ namespace ImageToPDFLib.UI
     }
 
     public void UnloadImage() {
+      loadCount++;
       zoomControl.Content = null;
     }
 

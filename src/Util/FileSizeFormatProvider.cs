@@ -58,7 +58,8 @@ namespace ImageToPDFLib.Util
         }
 
         /// <summary>
-        /// IFormattable values keep the format and provider; other values use plain ToString.
+        /// IFormattable values keep the format and provider; other values use plain ToString, and
+        /// null gives an empty string, as string.Format does without this provider.
         /// </summary>
         private static string defaultFormat(string format, object arg, IFormatProvider formatProvider)
         {
@@ -67,7 +68,7 @@ namespace ImageToPDFLib.Util
             {
                 return formattableArg.ToString(format, formatProvider);
             }
-            return arg.ToString();
+            return arg != null ? arg.ToString() : string.Empty;
         }
     }
 

@@ -24,7 +24,7 @@ namespace ImageToPDFLib.Util
                 {
                     if (error != null)
                     {
-                        System.Windows.MessageBox.Show("File could not be loaded!\nError:{0}", error);
+                        System.Windows.MessageBox.Show(String.Format("File could not be loaded!\nError:{0}", error));
                     }
                     else
                     {
