@@ -207,7 +207,7 @@ namespace ImageToPDFLib.UI
               };
               // On unload the stream is closed and the copy deleted; a special file's JPEG is
               // kept, because TempFile still points to it.
-              img.Unloaded += delegate(object param0, RoutedEventArgs param1)
+              img.Unloaded += delegate(object sender, RoutedEventArgs e)
               {
                 fs.Close();
                 fs.Dispose();
@@ -254,7 +254,7 @@ namespace ImageToPDFLib.UI
         {
           Angle = angle
         };
-        img.Unloaded += delegate(object param0, RoutedEventArgs param1)
+        img.Unloaded += delegate(object sender, RoutedEventArgs e)
         {
           fs.Close();
           fs.Dispose();
