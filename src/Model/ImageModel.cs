@@ -102,7 +102,7 @@ namespace ImageToPDFLib.Model
               DPI = (int) image.HorizontalResolution;
             }
           }
-          int Rotation = 0;
+          int degrees = 0;
           // 0x112 is the EXIF Orientation tag: 6 rotates by 90, 8 by 270, and any other value
           // leaves the image unrotated.
           if (image.PropertyIdList.Contains(0x112))
@@ -110,11 +110,11 @@ namespace ImageToPDFLib.Model
             var orientation = (int)image.GetPropertyItem(0x112).Value[0];
             if (orientation == 6)
             {
-              Rotation = 90;
+              degrees = 90;
             }
             else if (orientation == 8)
             {
-              Rotation = 270;
+              degrees = 270;
             }
             else if (GraphicsHelper.GetJpegImageOrientation(filename) == JpegImageOrientation.LANDSCAPE)
             {
@@ -155,9 +155,9 @@ namespace ImageToPDFLib.Model
           }
           // dim is the size of the unturned picture, so the resize to dim comes before the rotation.
           if (changed)
-            ImageSourceFullSize = GraphicsHelper.RotateImageByDegrees(GraphicsHelper.ResizeGraphic(image, dim), Rotation);
+            ImageSourceFullSize = GraphicsHelper.RotateImageByDegrees(GraphicsHelper.ResizeGraphic(image, dim), degrees);
           else
-            ImageSourceFullSize = GraphicsHelper.RotateImageByDegrees(image, Rotation);
+            ImageSourceFullSize = GraphicsHelper.RotateImageByDegrees(image, degrees);
         }
       }
       catch (Exception ex)
