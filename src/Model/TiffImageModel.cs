@@ -22,7 +22,6 @@ namespace ImageToPDFLib.Model
         // page is copied, so the file is released before the copy is returned.
         using (Bitmap TiffImage = new Bitmap(ImageFileFullPath))
         {
-          int c = TiffImage.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page);
           TiffImage.SelectActiveFrame(System.Drawing.Imaging.FrameDimension.Page, Frame);
           // Frames that are not 1 bpp are drawn into a new bitmap; 1 bpp frames are copied by the
           // Bitmap constructor.
