@@ -48,8 +48,7 @@ namespace ImageToPDFLib.UI
       AsyncZoomableImage asyncZoomableImage = d as AsyncZoomableImage;
       if (d != null)
       {
-        ZoomControlModes v = (ZoomControlModes)e.NewValue;
-        asyncZoomableImage.zoomControl.Mode = v;
+        asyncZoomableImage.zoomControl.Mode = (ZoomControlModes)e.NewValue;
       }
     }
 
