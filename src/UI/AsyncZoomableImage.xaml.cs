@@ -124,7 +124,7 @@ namespace ImageToPDFLib.UI
       var load = ++loadCount;
       var filename = image.ImageFileFullPath ?? "<NULL>";
       System.Console.WriteLine("AsyncZoomableImage.LoadImage2() (Jpeg) called. Filename = " + filename);
-      if (!(Visibility == Visibility.Collapsed) && (image != null) && (image.ImageFileFullPath != null))
+      if ((Visibility != Visibility.Collapsed) && (image != null) && (image.ImageFileFullPath != null))
       {
         var img = new System.Windows.Controls.Image { HorizontalAlignment = HorizontalAlignment.Stretch, VerticalAlignment = VerticalAlignment.Stretch };
 
@@ -235,7 +235,7 @@ namespace ImageToPDFLib.UI
       var filename = image.ImageFileFullPath ?? "<NULL>";
       System.Console.WriteLine("AsyncZoomableImage.LoadImage2() (TIFF) called. Filename = " + filename);
       loadCount++;
-      if (!(Visibility == Visibility.Collapsed) && (image != null) && (image.ImageFileFullPath != null)) {
+      if ((Visibility != Visibility.Collapsed) && (image != null) && (image.ImageFileFullPath != null)) {
 
         var img = new System.Windows.Controls.Image { HorizontalAlignment = HorizontalAlignment.Stretch, VerticalAlignment = VerticalAlignment.Stretch };
         // The decoder reads from a copy in the temp folder, so the original TIFF stays unlocked.
